@@ -132,7 +132,9 @@ public class Game_Controller : MonoBehaviour
 			GameObject[] enemies = GameObject.FindGameObjectsWithTag ("Enemy");
 			if (enemies.Length>0) {
 				foreach (GameObject obj in enemies) {
-					obj.GetComponent<Enemy_Controller> ().enabled = false;
+					if (obj.GetComponent<Enemy_Controller> ()) {
+						obj.GetComponent<Enemy_Controller> ().enabled = false;
+					}
 					obj.GetComponent<AudioSource> ().enabled = false;
 				}
 			}
