@@ -36,9 +36,7 @@ public class Integration_Manager : MonoBehaviour {
 	}
 
 	public void Hide_Banner () {
-		if (PlayerPrefs.GetInt ("Ads_Removed", 0) == 0) {
-			Advertisement.Hide ("AdMob", "banner");
-		}
+		Advertisement.Hide ("AdMob", "banner");
 	}
 
 	// A rewarded video watched to the end gives the weapon shown in the shop one upgrade level.

@@ -82,6 +82,9 @@ public class Menu_Tests : Game_Test
 		Assert.Equal (("", "Nil"), (Txt ("L_No"), Txt ("ETK_No")));
 		Run ("Main.Back_Btn 3");
 		Assert.True (On ("Missions") && !On ("Levels"));
+		Run ("Main.Mission_Selection_Btn 1");
+		for (int i = 1; i <= 10; i++) Assert.Equal (i <= 5, On ("Level_" + i));
+		Assert.Equal (("Mission 1", "Level 1"), (Txt ("M_No"), Obj ("Level_1").transform.Find ("Text").GetComponent<Text> ().text));
 	}
 
 	[Fact]
@@ -100,7 +103,7 @@ public class Menu_Tests : Game_Test
 		Open (0);
 		var bar = Main.Instance.Loading_Bar;
 		Assert.Contains ("Ad: AdMob banner hidden", Run ("Main.Start_Game_WeaponsPanel"));
-		Assert.True (On ("LoadingScreen") && !On ("LevelScreen") && !On ("lb_btn"));
+		Assert.True (On ("LoadingScreen") && !On ("LevelScreen") && !On ("lb_btn") && On ("Levels") && !On ("Weapons_Panel"));
 		float shown = 0;
 		for (int i = 0; i < 20 && !GameObject.Find ("Game_Controller"); i++)
 		{

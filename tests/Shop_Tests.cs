@@ -34,6 +34,11 @@ public class Shop_Tests : Game_Test
 		Run ("Weapon_Purchase.Weapon_Selection_Pressed 8");
 		Assert.Equal (("ROCKET", "RPG Count : 2", "Price : 800"), (Txt ("Weapon_Title"), Txt ("Gernade_Count"), Txt ("Weapon_Status")));
 		Assert.True (On ("Grenade_Buy_Btn"));
+		foreach (var (panel, title) in new[] { (2, "M4-SNIPER"), (3, "HMG-900"), (4, AR_1), (5, "MD-1 (25% Health Recovery)"), (7, "C-40") })
+		{
+			Run ("Weapon_Purchase.Weapon_Selection_Pressed " + panel);
+			Assert.Equal (title, Txt ("Weapon_Title"));
+		}
 	}
 
 	[Fact]
@@ -66,7 +71,7 @@ public class Shop_Tests : Game_Test
 		Open (0);
 		Run ("Weapon_Purchase.Upgrade_Weapon", "Weapon_Purchase.Upgrade_Weapon");
 		Assert.Equal (new[] { 2, 2, 2, 4, 6 }, new[] { "Upgrade", "BulletsPerClip", "Ammo", "Range", "Damage" }.Select (k => Int ("Weapon_" + k + "_SMG")));
-		Assert.Equal ("100", Txt ("Shop_Cash"));
+		Assert.Equal (("100", 0.8f), (Txt ("Shop_Cash"), Obj ("Upgrade_Bar").GetComponent<UnityEngine.UI.Image> ().fillAmount));
 		Run ("Weapon_Purchase.Upgrade_Weapon");
 		Assert.Equal ((2, "UNSUCCESSFUL"), (Int ("Weapon_Upgrade_SMG"), Txt ("Msg_Title")));
 		Set ("Cash", 1000);

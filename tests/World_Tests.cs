@@ -107,7 +107,7 @@ public class World_Tests : Game_Test
 		Open_Level (0);
 		var light = Obj ("Light").GetComponent<Light> ();
 		var rotor = Obj ("Rotor").transform;
-		var turn = rotor.rotation;
+		var turn = rotor.localRotation;
 		int flips = 0;
 		for (int i = 0; i < 50; i++)
 		{
@@ -116,7 +116,7 @@ public class World_Tests : Game_Test
 			flips += was != light.enabled ? 1 : 0;
 		}
 		Assert.InRange (flips, 10, 25);
-		Assert.NotEqual (turn, rotor.rotation);
+		Assert.NotEqual (turn, rotor.localRotation);
 		var rocket = Object.Instantiate (Obj ("Gunship").GetComponent<WeaponController> ().WeaponLists [0], Vector3.up, Quaternion.identity);
 		var grenade = Object.Instantiate (Soldiers () [0].Grenade, Vector3.up, Quaternion.identity);
 		Run ("wait 2.9");
