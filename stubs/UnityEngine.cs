@@ -177,7 +177,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 forward => rotation * Vector3.forward;
-		public int childCount => Children.Count;
 		public Transform GetChild (int index) => Children [index];
 		public Transform Find (string n) => Children.Find (c => c.name == n);
 		public void Rotate (Vector3 eulers) => localRotation = localRotation * Quaternion.Euler (eulers.x, eulers.y, eulers.z);
