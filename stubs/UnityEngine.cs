@@ -511,10 +511,11 @@ namespace UnityEngine
 				Doomed.Remove (d);
 				Object.Destroy (d.Obj);
 			}
-			foreach (var cam in Running ().OfType<Camera> ())
+			var rendered = Running ();
+			foreach (var cam in rendered.OfType<Camera> ())
 			{
 				Camera.current = cam;
-				foreach (var c in Running ()) Call (c, "OnWillRenderObject");
+				foreach (var c in rendered) Call (c, "OnWillRenderObject");
 			}
 			if (Loading == null) return;
 			if (Loading.progress < 0.9f) Loading.progress = MathF.Min (0.9f, Loading.progress + 0.3f);
