@@ -14,6 +14,7 @@ public static class Host
 		var arg = words.Length > 1 ? words [1] : null;
 		if (words [0] == "wait") Engine.Run (float.Parse (arg, CultureInfo.InvariantCulture));
 		else if (words [0] == "show") Show (arg);
+		else if (words [0] == "slide") Slide (arg.Split (' '));
 		else if (words [0].Contains ('.')) Press (words [0].Split ('.'), arg);
 	}
 
@@ -33,11 +34,25 @@ public static class Host
 		Engine.Frame ();
 	}
 
+	// Active objects of that name, or else the inactive ones.
+	static GameObject[] Named (string name)
+	{
+		var found = Engine.Objects.Where (g => g.name == name).ToArray ();
+		return found.Any (g => g.activeInHierarchy) ? found.Where (g => g.activeInHierarchy).ToArray () : found;
+	}
+
+	// Moves the slider to a value as a drag does; no frame runs, so its OnValueChanged button is
+	// pressed next.
+	static void Slide (string[] args)
+	{
+		var slider = Named (args [0]).Select (g => g.GetComponent<UnityEngine.UI.Slider> ()).FirstOrDefault (s => s);
+		if (slider) slider.value = float.Parse (args [1], CultureInfo.InvariantCulture);
+		else Console.WriteLine ("No slider " + args [0]);
+	}
+
 	static void Show (string name)
 	{
-		// Active objects of that name, or else the inactive ones.
-		var found = Engine.Objects.Where (g => g.name == name).ToArray ();
-		foreach (var g in found.Any (g => g.activeInHierarchy) ? found.Where (g => g.activeInHierarchy) : found)
+		foreach (var g in Named (name))
 		{
 			Console.WriteLine (name + (g.activeInHierarchy ? " (active)" : " (inactive)") + " at " + g.transform.position + ", tag " + g.tag);
 			foreach (var c in g.GetComponents<Component> ().Where (c => c is not Transform))

@@ -151,12 +151,12 @@ public static class Scenes
 		rocket.AddComponent<SelfDestroy> ().m_time = 3;
 
 		// Level L holds L+2 enemies standing 3.5 units from the player, so their grenades reach each
-		// other; from Level 6 on the first is a Tank out of their reach, and Level 3 sends its last two
-		// in a second wave.
+		// other; from Level 6 on the first is a Tank out of their reach (in Level 10 a Deployer), and
+		// Level 3 sends its last two in a second wave.
 		gc.Levels_Info = Enumerable.Range (0, 10).Select (l =>
 		{
 			var level = Make ("Level_" + (l + 1), active: false, z: 100 * l);
-			var enemies = Enumerable.Range (0, l + 2).Select (e => e == 0 && l >= 5 ? Tank (level, shell) : Soldier (level, grenade.gameObject, e * 0.6f, l == 0)).ToArray ();
+			var enemies = Enumerable.Range (0, l + 2).Select (e => e == 0 && l >= 5 ? Tank (level, shell, l == 9 ? Enemy_vehicleController.E_V.Deployer_Vehicle : Enemy_vehicleController.E_V.Tank) : Soldier (level, grenade.gameObject, e * 0.6f, l == 0)).ToArray ();
 			var waves = l == 2 ? new[] { new Game_Controller.Level_Details { Waves = enemies.Skip (2).ToArray () } } : new Game_Controller.Level_Details[0];
 			foreach (var w in waves.SelectMany (w => w.Waves)) w.SetActive (false);
 			return new Game_Controller.Level_Info { Level = level, Player_StartPosition = Make ("Start", level), Waves_Count = waves };
@@ -182,12 +182,12 @@ public static class Scenes
 		return soldier.gameObject;
 	}
 
-	static GameObject Tank (GameObject level, GameObject shell)
+	static GameObject Tank (GameObject level, GameObject shell, Enemy_vehicleController.E_V kind)
 	{
 		var tank = Add<Enemy_vehicleController> ("Tank", level);
 		tank.gameObject.tag = "Enemy";
 		tank.transform.localPosition = new Vector3 (15, 0, 0);
-		tank.Enemy_Vehicle = Enemy_vehicleController.E_V.Tank;
+		tank.Enemy_Vehicle = kind;
 		tank.Active = tank.Mover = true;
 		tank.gameObject.AddComponent<NavMeshAgent> ();
 		tank.gameObject.AddComponent<AudioSource> ();

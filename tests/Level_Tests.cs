@@ -33,10 +33,7 @@ public class Level_Tests : Game_Test
 		Run ("wait 0.02");
 		Assert.Equal (("0", 0f), (ui.H_Text.text, ui.Health_Bar.fillAmount));
 		playercontroller.Instance.hitpoints = 40;
-		ui.Aim_X.value = 0.7f;
-		Run ("UI_Controller.L_R_Sensitivity");
-		ui.Aim_Y.value = 0.2f;
-		Run ("UI_Controller.U_D_Sensitivity");
+		Run ("slide Aim_X 0.7", "UI_Controller.L_R_Sensitivity", "slide Aim_Y 0.2", "UI_Controller.U_D_Sensitivity");
 		Assert.Equal ((0.7f, 0.2f, 0.7f, 1f), (PlayerPrefs.GetFloat ("X_Val"), PlayerPrefs.GetFloat ("Y_Val"), ui.Aim_X.value, ui.H_Text.color.g));
 	}
 

@@ -47,6 +47,18 @@ public class World_Tests : Game_Test
 	}
 
 	[Fact]
+	public void Deployer_Waits_5_Seconds_Then_Rests_At_Its_Last_Point ()
+	{
+		Open_Level (9);
+		var deployer = Obj ("Tank").GetComponent<Enemy_vehicleController> ();
+		var start = deployer.transform.position;
+		Run ("wait 4.9");
+		Assert.Equal ((0, start), (deployer.D, deployer.transform.position));
+		Run ("wait 15");
+		Assert.Equal ((2, deployer.Move_Points [1].transform.position), (deployer.D, deployer.transform.position));
+	}
+
+	[Fact]
 	public void Grenades_Arc_To_The_Player_And_Explode_After_Landing ()
 	{
 		Open_Level (0);
