@@ -58,7 +58,7 @@ public class Enemy_vehicleController : MonoBehaviour {
                    
                     // The Deployer waits 5 seconds before the next point, the Tank moves on at
                     // once.
-                    Invoke("Assign_Position", 5);
+                    if (!IsInvoking("Assign_Position")) Invoke("Assign_Position", 5);
                     break;
                 case E_V.Tank:
                     Assign_Position();

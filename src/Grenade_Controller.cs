@@ -105,12 +105,12 @@ public class Grenade_Controller : MonoBehaviour {
 				if (Obj.gameObject.name == "Enemy") {
 					Obj.gameObject.GetComponent<Enemy_Controller> ().Damage (Damage);
 				} else if (Obj.gameObject.name == "Tank") {
-					// Tanks take half damage, minus a further 10 unless this object is tagged
-					// Bullet, so at 4 units a grenade deals 80/2-10 = 30.
+					// Tanks take half damage, minus a further 10 (never below 0) unless this object
+					// is tagged Bullet, so at 4 units a grenade deals 80/2-10 = 30.
 					if (gameObject.tag == "Bullet") {
 						Obj.gameObject.GetComponent<Enemy_vehicleController> ().Damage (Damage / 2);
 					} else {
-						Obj.gameObject.GetComponent<Enemy_vehicleController> ().Damage ((Damage / 2) - 10);
+						Obj.gameObject.GetComponent<Enemy_vehicleController> ().Damage (Mathf.Max ((Damage / 2) - 10, 0));
 					}
 				}
 			}

@@ -47,7 +47,7 @@ public class UI_Controller : MonoBehaviour {
 		Grenade_Count.text = PlayerPrefs.GetInt ("Grenades_Count").ToString();
 		Aim_X.value = PlayerPrefs.GetFloat ("X_Val", 0.4f);
 		Aim_Y.value = PlayerPrefs.GetFloat ("Y_Val", 0.4f);
-		if (PlayerPrefs.GetInt ("Grenades_Count", 2) < 0) {
+		if (PlayerPrefs.GetInt ("Grenades_Count", 2) <= 0) {
 			Grenade_Btn.interactable = false;
 		}
 		// Image clamps the fill to 0..1, so 75 hitpoints give 0.75.

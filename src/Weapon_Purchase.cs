@@ -440,9 +440,9 @@ public class Weapon_Purchase : MonoBehaviour {
 
 			break;
 		}
-		// Slots above 24 (armor, medkits, throwables) never show upgrade controls, whatever their
+		// Slots from 24 on (armor, medkits, throwables) never show upgrade controls, whatever their
 		// status.
-		if (Weapon_Price_Index > 24) {
+		if (Weapon_Price_Index >= 24) {
 
 			Wepon_Upgrade_Btn.SetActive (false);
 			Weapon_Upgrade_Price.SetActive (false);

@@ -134,6 +134,7 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public void Invoke (string methodName, float time) => Engine.Invokes.Add ((this, methodName, Time.time + time));
+		public bool IsInvoking (string methodName) => Engine.Invokes.Any (i => ReferenceEquals (i.Owner, this) && i.Method == methodName);
 		public void StartCoroutine (string methodName) => StartCoroutine ((IEnumerator)Engine.Call (this, methodName));
 		public static void print (object message) => Debug.Log (message);
 
@@ -270,6 +271,7 @@ namespace UnityEngine
 		public static float Sin (float f) => MathF.Sin (f);
 		public static float Cos (float f) => MathF.Cos (f);
 		public static float Sqrt (float f) => MathF.Sqrt (f);
+		public static int Max (int a, int b) => Math.Max (a, b);
 	}
 
 	public static class Random

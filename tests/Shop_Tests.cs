@@ -62,6 +62,7 @@ public class Shop_Tests : Game_Test
 			Run ("Weapon_Purchase.Weapon_Pressed " + slot, "Weapon_Purchase.Weapon_NametoShow " + name, "Weapon_Purchase.Buy_Equip_Weapon", "Weapon_Purchase.Buy_Equip_Weapon");
 		Assert.Equal ((13, 15), (Int ("AR"), Int ("MD")));
 		Assert.Equal (("Equipped", "Purchased"), (Status (AR_1), Status (AR_2)));
+		Assert.False (On ("Wepon_Upgrade_Btn") || On ("upgrade_Box") || On ("Weapon_Upgrade_Price"));
 	}
 
 	[Fact]

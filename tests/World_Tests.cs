@@ -47,14 +47,16 @@ public class World_Tests : Game_Test
 	}
 
 	[Fact]
-	public void Deployer_Waits_5_Seconds_Then_Rests_At_Its_Last_Point ()
+	public void Deployer_Waits_5_Seconds_At_Each_Point_And_Rests_At_Its_Last ()
 	{
 		Open_Level (9);
 		var deployer = Obj ("Tank").GetComponent<Enemy_vehicleController> ();
 		var start = deployer.transform.position;
 		Run ("wait 4.9");
 		Assert.Equal ((0, start), (deployer.D, deployer.transform.position));
-		Run ("wait 15");
+		Run ("wait 5");
+		Assert.Equal ((1, deployer.Move_Points [0].transform.position), (deployer.D, deployer.transform.position));
+		Run ("wait 10");
 		Assert.Equal ((2, deployer.Move_Points [1].transform.position), (deployer.D, deployer.transform.position));
 	}
 
