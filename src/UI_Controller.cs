@@ -70,11 +70,11 @@ public class UI_Controller : MonoBehaviour {
 	public void Fire_Weapon(){
 		// Each shot wakes every tagged enemy with an Enemy_Controller, but only when Lvl is above
 		// 0.
-		GameObject[] netamo = GameObject.FindGameObjectsWithTag("Enemy");
-		if (Game_Controller.Instance.Lvl > 0 && netamo.Length > 0) {
-			foreach (GameObject net in netamo) {
-				if(net.GetComponent<Enemy_Controller>()){
-					net.GetComponent<Enemy_Controller>().Active_Enemy();
+		GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
+		if (Game_Controller.Instance.Lvl > 0 && enemies.Length > 0) {
+			foreach (GameObject enemy in enemies) {
+				if(enemy.GetComponent<Enemy_Controller>()){
+					enemy.GetComponent<Enemy_Controller>().Active_Enemy();
 				}
 			}
 		}
