@@ -46,13 +46,13 @@ public class AILook : MonoBehaviour {
 				{
 					GameObject[] targets = GameObject.FindGameObjectsWithTag(TargetTag[i]);
 					// Starting at int.MaxValue means the first target found always wins.
-					float distanceTest = int.MaxValue;
+					float nearestDistance = int.MaxValue;
 					for(int j=0; j<targets.Length; j++)
 					{
-						float tmp = Vector3.Distance(targets[j].transform.position, this.transform.position);
-						if(distanceTest>tmp)
+						float distance = Vector3.Distance(targets[j].transform.position, this.transform.position);
+						if(nearestDistance>distance)
 						{
-							distanceTest = tmp;
+							nearestDistance = distance;
 							target = targets[j];
 							if(weapon)
 								indexWeapon = Random.Range(0, weapon.WeaponLists.Length);
