@@ -181,13 +181,13 @@ public class Enemy_vehicleController : MonoBehaviour {
     }
     #endregion
 
-    public void Damage(int D)
+    public void Damage(int Amount)
     {
 
         // Damage is scaled to 40% with integer division, e.g. 100 becomes 40 and 2 becomes 0, so
         // 1500 health takes 3750 raw damage.
-        D = (D * 2) / 5;
-        Health = Health - D;
+        Amount = (Amount * 2) / 5;
+        Health = Health - Amount;
 
         if (Health <= 0)
         {
