@@ -176,16 +176,16 @@ public class Weapon_Purchase : MonoBehaviour {
 	/// slot 25 gives AR 14, and AR 0 means none.
 	/// </summary>
 	public void Check_Armor(){
-		bool isEquipped2 = false;
+		bool isEquipped = false;
 		for (int i = 24; i <= 26; i++) {
 			if (PlayerPrefs.GetString ("Status: " + Weapon_Models [i].name) == "Equipped") {
 				start_Weapon = i;
-				isEquipped2 = true;
+				isEquipped = true;
 				PlayerPrefs.SetInt ("AR", i-11);
 			}
 			// This test runs inside the loop, so AR is reset to 0 on every slot until an equipped
 			// one is found.
-			if (!isEquipped2) {
+			if (!isEquipped) {
 				PlayerPrefs.SetInt ("AR", 0);
 				start_Weapon = 24;
 			}
@@ -197,14 +197,14 @@ public class Weapon_Purchase : MonoBehaviour {
 	/// 28 gives MD 14.
 	/// </summary>
 	public void Check_Medikit(){
-		bool isEquipped2 = false;
+		bool isEquipped = false;
 		for (int i = 27; i <= 29; i++) {
 			if (PlayerPrefs.GetString ("Status: " + Weapon_Models [i].name) == "Equipped") {
 				start_Weapon = i;
-				isEquipped2 = true;
+				isEquipped = true;
 				PlayerPrefs.SetInt ("MD", i-14);
 			}
-			if (!isEquipped2) {
+			if (!isEquipped) {
 				start_Weapon = 27;
 				PlayerPrefs.SetInt ("MD", 0);
 			}
