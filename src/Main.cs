@@ -221,15 +221,13 @@ public class Main : MonoBehaviour
 		
 		PlayerPrefs.SetInt ("M_No",ID);
 		
-		int M = PlayerPrefs.GetInt("M_No");
-
-		M_No.text="Mission " + M.ToString();
+		M_No.text="Mission " + ID.ToString();
 
 
 
 		// Mission 1 uses level buttons 0-4 and Mission 2 uses 5-9; all are hidden first so only
 		// one set shows. Buttons above Level_No keep their scene state.
-		switch(M)
+		switch(ID)
 		{
 		case 1:for(int A=0;A<=4;A++)
 			{
